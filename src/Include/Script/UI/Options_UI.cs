@@ -677,6 +677,8 @@ public class Options_UI : MonoBehaviour, ISaveManager
 
         bgmSliderUI.slider.value = _data.bgmVolume;
         bgmSliderUI.SetMixerParameter(bgmSliderUI.slider.value);
+
+        InitOptionUI(keyBindings);
     }
 
     /// <summary>

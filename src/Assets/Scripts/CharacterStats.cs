@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CharacterStats : MonoBehaviour
+{
+    public Stat damage;
+    public bool isDead;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Chest : MonoBehaviour
+{
+    public string chestId;
+    public bool isOpened;
+
+    public void ChestOpened()
+    {
+        isOpened = true;
+    }
+}

@@ -1,0 +1,4 @@
+public class CrystalSkill : Skill
+{
+    public int currentIndex; // Index of the crystal prompt in use
+}

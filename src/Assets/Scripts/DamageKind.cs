@@ -1,0 +1,9 @@
+public enum DamageKind
+{
+    Frozen,
+    Thundered,
+    Fired,
+    Melt,
+    Superconductivity,
+    Overload
+}

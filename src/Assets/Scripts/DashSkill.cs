@@ -1,0 +1,10 @@
+public enum DashType
+{
+    None,
+    Dash
+}
+
+public class DashSkill : Skill
+{
+    public DashType dashType;
+}

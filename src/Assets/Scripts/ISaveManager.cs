@@ -1,0 +1,5 @@
+public interface ISaveManager
+{
+    void LoadData(GameData _data);
+    void SaveData(ref GameData _data);
+}

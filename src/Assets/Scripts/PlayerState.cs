@@ -1,0 +1,9 @@
+public class PlayerState
+{
+    public string stateName { get; private set; }
+
+    public PlayerState(string _stateName)
+    {
+        stateName = _stateName;
+    }
+}
