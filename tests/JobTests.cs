@@ -243,7 +243,7 @@ public class JobTests
         Scenes.Wait(1);
         Assert.InRange(background.position.x, -250, -230);
         Scenes.Wait(7.1f); // 1920 at 240 a second: wrapped after 8 seconds
-        Assert.InRange(background.position.x, -100, 0);
+        Assert.InRange(background.position.x, -100, -1);
     }
 
     [Fact]
