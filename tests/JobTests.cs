@@ -136,6 +136,15 @@ public class JobTests
         Assert.True(Find<Chest>("Chest").isOpened);
         Assert.True(Find<NPC>("NPC").hasTalked);
         Assert.Equal(7, Object.FindObjectsOfType<SoulController>().Single().soulAmount);
+
+        // A second copy of each manager awakes, as when a scene holding one loads: the newcomer takes over.
+        foreach (MonoBehaviour manager in new MonoBehaviour[] { SaveManager.instance, GameManager.instance, EnemyManager.instance,
+            EffectCoolDownManager.instance, Inventory.instance, PlayerManager.instance, NaturalManager.instance, AudioManager.instance,
+            InputManager.instance, Talk_UI.instance, UI.instance })
+        {
+            GameObject copy = Object.Instantiate(manager.gameObject, new Vector3(), Quaternion.identity);
+            Assert.Same(copy, ((MonoBehaviour)manager.GetType().GetField("instance").GetValue(null)).gameObject);
+        }
     }
 
     [Fact]
@@ -314,8 +323,9 @@ public class JobTests
         Assert.Equal("<Keyboard>/p", options.keyBindings.dashSkillKey);
         Assert.Equal(1, skillKeyUpdates);
         Program.Run("click Options_UI DashSkillRebinding");
-        Press("<Keyboard>/escape"); // cancel: back to the action's own binding
-        Assert.Equal("[ LEFTSHIFT ]", Label("dashSkillActionText"));
+        Press("<Keyboard>/escape"); // cancel: the key it had stays
+        Assert.Equal("[ P ]", Label("dashSkillActionText"));
+        Assert.Equal("<Keyboard>/p", options.keyBindings.dashSkillKey);
 
         Program.Run("click Options_UI JumpRebinding");
         Press("<Keyboard>/k"); // the skill tree key: refused
@@ -329,6 +339,26 @@ public class JobTests
         Assert.Equal("[ W ]", Label("jumpActionText"));
         Press("<Keyboard>/w");
         Assert.Equal(player.jumpState, player.stateMachine.currentState);
+
+        Press("<Keyboard>/escape");
+        Program.Run("click Options_UI MoveLeftRebinding");
+        Press("<Keyboard>/k"); // refused: the move keys stay apart
+        Program.Run("click Options_UI SwordThrowSkillRebinding");
+        Press("<Keyboard>/t");
+        Program.Run("click Options_UI SwordThrowSkillRebinding");
+        Press("<Keyboard>/k"); // refused: aim keeps the sword throw key
+        Press("<Keyboard>/escape");
+        Program.Run("down <Keyboard>/d");
+        Program.Run("down <Keyboard>/t");
+        Assert.Equal(1, player.xInput);
+        Assert.True(player.aimInput);
+        Program.Run("up <Keyboard>/t");
+        Press("<Keyboard>/escape");
+        Program.Run("click Options_UI SwordThrowSkillRebinding");
+        Press("<Keyboard>/escape"); // cancel: aim keeps the sword throw key too
+        Press("<Keyboard>/escape");
+        Program.Run("down <Keyboard>/t");
+        Assert.True(player.aimInput);
     }
 
     [Fact]

@@ -41,6 +41,7 @@ public class AudioManager : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 

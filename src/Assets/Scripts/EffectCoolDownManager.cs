@@ -16,6 +16,7 @@ public class EffectCoolDownManager : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 

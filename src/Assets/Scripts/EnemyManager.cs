@@ -22,6 +22,7 @@ public class EnemyManager : MonoBehaviour, ISaveManager
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 

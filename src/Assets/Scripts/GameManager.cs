@@ -31,6 +31,7 @@ public class GameManager : MonoBehaviour, ISaveManager
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
 
         candles = FindObjectsOfType<Candle>(true);

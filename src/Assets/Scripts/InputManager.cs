@@ -23,6 +23,7 @@ public class InputManager : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
 
         playerInput = gameObject.GetComponent<PlayerInput>();

@@ -22,6 +22,7 @@ public class Inventory : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 

@@ -54,6 +54,7 @@ public class NaturalManager : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 

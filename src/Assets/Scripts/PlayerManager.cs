@@ -15,6 +15,7 @@ public class PlayerManager : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 }

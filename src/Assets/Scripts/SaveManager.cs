@@ -24,6 +24,7 @@ public class SaveManager : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 

@@ -297,7 +297,13 @@ public class Options_UI : MonoBehaviour, ISaveManager
                     _playerInput.SwitchCurrentActionMap("Control");
 
                     tempRef.action.Enable();
-                    tempRef.action.ApplyBindingOverride(originKeyPath);
+                    tempRef.action.ApplyBindingOverride(_bindingIndex, originKeyPath);
+
+                    if (isThrowSwordRebinding == true)
+                    {
+                        aimActionRef.action.ApplyBindingOverride(originKeyPath);
+                        aimActionRef.action.Enable();
+                    }
 
                     tempText.text = "[ " + Regex.Replace(originKeyPath, pattern, "").ToUpper() + " ]";
 
@@ -324,6 +330,14 @@ public class Options_UI : MonoBehaviour, ISaveManager
             })
             .OnCancel(operation =>
             {
+                // Restore the key path that the rebinding started from.
+                tempRef.action.ApplyBindingOverride(_bindingIndex, originKeyPath);
+
+                if (isThrowSwordRebinding == true)
+                {
+                    aimActionRef.action.ApplyBindingOverride(originKeyPath);
+                }
+
                 tempString = operation.action.bindings[_bindingIndex].effectivePath;
                 tempText.text = "[ " + Regex.Replace(tempString, pattern, "").ToUpper() + " ]";
 

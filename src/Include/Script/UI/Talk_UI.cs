@@ -20,6 +20,7 @@ public class Talk_UI : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 }

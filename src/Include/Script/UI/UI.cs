@@ -40,6 +40,7 @@ public class UI : MonoBehaviour
         else
         {
             Destroy(instance.gameObject);
+            instance = this;
         }
     }
 
