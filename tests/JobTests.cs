@@ -137,7 +137,7 @@ public class JobTests
         Assert.True(Find<NPC>("NPC").hasTalked);
         Assert.Equal(7, Object.FindObjectsOfType<SoulController>().Single().soulAmount);
 
-        // A second copy of each manager awakes, as when a scene holding one loads: the newcomer takes over.
+        // A second copy of each manager awakes beside the first: the newcomer takes over.
         foreach (MonoBehaviour manager in new MonoBehaviour[] { SaveManager.instance, GameManager.instance, EnemyManager.instance,
             EffectCoolDownManager.instance, Inventory.instance, PlayerManager.instance, NaturalManager.instance, AudioManager.instance,
             InputManager.instance, Talk_UI.instance, UI.instance })
