@@ -34,7 +34,7 @@ public class ItemObjectTrigger : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator TurnOffCollisionCollision()
+    private System.Collections.IEnumerator TurnOffCollision()
     {
         boxCollider.enabled = false;
 
@@ -45,6 +45,6 @@ public class ItemObjectTrigger : MonoBehaviour
 
     public void StartTurnOffCollisionCoroutine()
     {
-        StartCoroutine(TurnOffCollisionCollision());
+        StartCoroutine(TurnOffCollision());
     }
 }
