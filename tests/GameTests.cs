@@ -9,8 +9,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/GAPS.md, each through the example host's scene.
-public class JobTests
+// Each test plays one part of the game through the example host's scene.
+public class GameTests
 {
     private const string level = "Whispering Meadows";
     private static Player player => PlayerManager.instance.player;
